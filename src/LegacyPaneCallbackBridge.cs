@@ -247,7 +247,7 @@ internal class LegacyPaneCallbackBridge : IWpfCallback
                 return;
         }
 
-        // For example, spid 42 gives wParam 0x002AA3AA.
+        // For example, spid 42 gives wParam 0x002A2F0A.
         mw_QuavoTor->SendMessage(WM_COMMAND, (uint)((ushort)spid << 16) | NewArchiveCommand, 0);
     }
 

@@ -41,6 +41,7 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
         mw_QuavoTor = in_App;
         mw_ProviderCount = 0;
         mm_ProviderCount = 0;
+        m_tempFolder = System.IO.Path.GetTempPath();
 
         // SetProviders fills the provider lists and counts from the native array.
         IntPtr IntArray = new IntPtr(pv_App);

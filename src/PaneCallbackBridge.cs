@@ -298,7 +298,7 @@ internal class PaneCallbackBridge : IWpfCallback
         }
 
         // The spid goes in the high word of wParam with NewArchiveCommand in the low word. For
-        // example, spid 3 gives 0x0003A3AA.
+        // example, spid 3 gives 0x00032F0A.
         mw_QuavoTor->SendMessage(WM_COMMAND, (uint)((ushort)spid << 16) | NewArchiveCommand, 0);
     }
 

@@ -53,6 +53,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         mw_QuavoTor = in_App;
         mw_ProviderCount = 0;
         mm_ProviderCount = 0;
+        m_tempFolder = System.IO.Path.GetTempPath();
 
         m_socialMemoryList = new List<long>();
         m_imMemoryList = new List<long>();

@@ -1,0 +1,73 @@
+// Stand-in for the older V205 contract of the WPF pane library, which the legacy bridge and share
+// manager implement. That library is not here and WPF does not run here.
+using System.Runtime.InteropServices;
+
+namespace CloudStoragePicker.V205.WPFUI
+{
+    public interface IWpfCallback
+    {
+        void OnFilePaneMaximizeButton(bool expand);
+        void OnFilePaneDivideWidth(bool divide);
+        void OnFilePaneSelectionChanged(int selectedItemsCount);
+        void OnActionButtonStateChange(ActionPaneButtonID id, bool state);
+        void PreviewHandlerPath(PreviewData previewData);
+        void OnPreparePreviewFullData();
+        void OnSavePreviewChanges(PreviewSaveData saveData);
+        void OnIgnorePreviewChanges();
+        void OnActionPaneOpen();
+        void OnActionButtonClick(ActionPaneButtonID id);
+        bool OnOptionButtonClick(ActionPaneButtonID id);
+        void OnActionEncryptionMethodChange(ActionPaneButtonID id, int state);
+        int OnActionEncryptionMethodEnable();
+        void OnPaneTabStops(int wparam, int lparam);
+        void OnPaneGetOrientation();
+        bool OnCreateDownloadList();
+        void OnPaneUpdateRibbonCloudStates();
+        void OnPaneUpdateRibbonSMStates();
+        void OnPaneUpdateRibbonIMStates();
+        void OnSetContextView(bool isExpand, bool disableManageFilePanel);
+        bool OnPaneCheckNotificationRestrictions(int lparam);
+        void OnActionLockQuavoTor(bool isLock);
+        void OnActionGetNoftification();
+        void OnUndoExecute(bool canUndo);
+        void OnActionPreviewButton(bool expand);
+        void OnFilePaneSortColumnExecute(int sortColumn);
+        void OnFilePaneSetViewExecute(int viewProperty);
+        void OnFilePaneSortAscendingExecute();
+        void OnFilePaneSortyDescendingExecute();
+        void OnFilePaneTransform(int spid);
+        bool ValidateQuavoTorVersionForPreview();
+        void SetScrollbarShowOrHidden(bool isShow);
+        void OnActionPanePreviewSelectChange(bool next);
+        void OnFilePaneMoreFMOptions();
+        void OnZipAndShareExecute();
+    }
+
+    public interface IWpfNotificationManager
+    {
+        bool IsEnable();
+        bool CatchSocialMediaProviders();
+        bool CatchIMProviders();
+        bool EnumProvidersReset();
+        bool EnumProvider();
+        void SetupShareErrorInfo();
+        void ShareSuccess();
+        string GetTempFolderPath();
+    }
+
+    public enum ActionPaneButtonID
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public class PreviewData
+    {
+        public string FilePath;
+    }
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public class PreviewSaveData
+    {
+        public string FilePath;
+    }
+}

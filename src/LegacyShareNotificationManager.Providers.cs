@@ -5,7 +5,7 @@ internal partial class LegacyShareNotificationManager
     private void SetProviders(IntPtr providers, int count)
     {
         ShareNotificationManager.SortProviders(providers, count, m_socialMemoryList, m_imMemoryList);
-        mw_ProviderCount = m_socialMemoryList.Count;
-        mm_ProviderCount = m_imMemoryList.Count;
+        m_socialProviderCount = m_socialMemoryList.Count;
+        m_imProviderCount = m_imMemoryList.Count;
     }
 }

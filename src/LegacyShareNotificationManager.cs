@@ -14,8 +14,8 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     /// providers respectively.
     /// </summary>
     private unsafe NativeHostWindow* mw_QuavoTor;
-    private int mw_ProviderCount;
-    private int mm_ProviderCount;
+    private int m_socialProviderCount;
+    private int m_imProviderCount;
 
     /// <summary>
     /// Native provider-entry addresses stored as long; these entries are not owned by this class.
@@ -32,27 +32,26 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
 
     string m_tempFolder;
     string m_zipPath;
-    string m_zipFileriginal;
+    string m_zipFileOriginal;
     string m_shareTitle;
     string m_shareText;
 
-    public unsafe LegacyShareNotificationManager(NativeHostWindow* in_App, NativeProviderEntry** pv_App, uint cnt)
+    public unsafe LegacyShareNotificationManager(NativeHostWindow* hostWindow, NativeProviderEntry** providers, uint count)
     {
-        mw_QuavoTor = in_App;
-        mw_ProviderCount = 0;
-        mm_ProviderCount = 0;
+        mw_QuavoTor = hostWindow;
+        m_socialProviderCount = 0;
+        m_imProviderCount = 0;
         m_tempFolder = System.IO.Path.GetTempPath();
 
         // SetProviders fills the provider lists and counts from the native array.
-        IntPtr IntArray = new IntPtr(pv_App);
-        SetProviders(IntArray, (int)cnt);
+        SetProviders(new IntPtr(providers), (int)count);
 
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
     public virtual bool IsEnable()
     {
-        return (mw_ProviderCount > 0 || mm_ProviderCount > 0) ? true : false;
+        return (m_socialProviderCount > 0 || m_imProviderCount > 0) ? true : false;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -60,14 +59,14 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     {
         // Selects the social-media list for enumeration and lookups.
         m_kind = ProviderKind.KindSM;
-        return (mw_ProviderCount > 0) ? true : false;
+        return (m_socialProviderCount > 0) ? true : false;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
     public virtual bool CatchIMProviders()
     {
         m_kind = ProviderKind.KindIM;
-        return (mm_ProviderCount > 0) ? true : false;
+        return (m_imProviderCount > 0) ? true : false;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -91,7 +90,7 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
         {
             num2 = this.m_itemPosition + 1;
             this.m_itemPosition = num2;
-            return num2 < this.mw_ProviderCount;
+            return num2 < this.m_socialProviderCount;
         }
         else
         {
@@ -102,7 +101,7 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
             }
             num = this.m_itemPosition + 1;
             this.m_itemPosition = num;
-            return num < this.mm_ProviderCount;
+            return num < this.m_imProviderCount;
         }
     }
 
@@ -115,10 +114,9 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
 
     public unsafe virtual void ShareSuccess()
     {
-        //wparam 
-        ulong wpram = (uint)((ushort)this.m_kind << 16) | UpdateProviderWorkflowCommand; //high int is ProviderKind, low int is the command id
+        ulong wparam = (uint)((ushort)this.m_kind << 16) | UpdateProviderWorkflowCommand; //high int is ProviderKind, low int is the command id
 
-        mw_QuavoTor->SendMessage(WM_COMMAND, wpram, 0);
+        mw_QuavoTor->SendMessage(WM_COMMAND, wparam, 0);
     }
 
     public virtual string GetTempFolderPath()
@@ -130,11 +128,11 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     {
         ProviderKind kind = this.m_kind;
         // Positions of -1 or at or beyond the count return null instead of indexing the list.
-        if (kind == (ProviderKind.KindSM) && itemPosition > -1 && itemPosition < this.mw_ProviderCount)
+        if (kind == (ProviderKind.KindSM) && itemPosition > -1 && itemPosition < this.m_socialProviderCount)
         {
             return (NativeProviderEntry*)this.m_socialMemoryList[itemPosition];
         }
-        if (kind == ProviderKind.KindIM && itemPosition > -1 && itemPosition < this.mm_ProviderCount)
+        if (kind == ProviderKind.KindIM && itemPosition > -1 && itemPosition < this.m_imProviderCount)
         {
             return (NativeProviderEntry*)this.m_imMemoryList[itemPosition];
         }

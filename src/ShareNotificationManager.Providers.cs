@@ -17,8 +17,8 @@ internal partial class ShareNotificationManager
     private void SetProviders(IntPtr providers, int count)
     {
         SortProviders(providers, count, m_socialMemoryList, m_imMemoryList);
-        mw_ProviderCount = m_socialMemoryList.Count;
-        mm_ProviderCount = m_imMemoryList.Count;
+        m_socialProviderCount = m_socialMemoryList.Count;
+        m_imProviderCount = m_imMemoryList.Count;
     }
 
     /// <summary>

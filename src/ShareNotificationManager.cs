@@ -10,12 +10,12 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
     private const ulong UpdateProviderWorkflowCommand = 9963;
 
     /// <summary>
-    /// Pointer to the native host window, not owned. mw_ProviderCount counts social-media providers
-    /// and mm_ProviderCount counts instant-messaging providers.
+    /// Pointer to the native host window, not owned. m_socialProviderCount counts social-media
+    /// providers and m_imProviderCount counts instant-messaging providers.
     /// </summary>
     private unsafe NativeHostWindow* mw_QuavoTor;
-    private int mw_ProviderCount;
-    private int mm_ProviderCount;
+    private int m_socialProviderCount;
+    private int m_imProviderCount;
 
     /// <summary>
     /// Each list holds native provider-entry addresses stored as long and cast back in GetProvider.
@@ -34,7 +34,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
 
     string m_tempFolder;
     string m_zipPath;
-    string m_zipFileriginal;
+    string m_zipFileOriginal;
     string m_shareTitle;
     string m_shareText;
 
@@ -48,11 +48,11 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         return !m_IsAddressBookPopulated && IsSupportSmartShare();
     }
 
-    public unsafe ShareNotificationManager(NativeHostWindow* in_App, NativeProviderEntry** pv_App, uint cnt)
+    public unsafe ShareNotificationManager(NativeHostWindow* hostWindow, NativeProviderEntry** providers, uint count)
     {
-        mw_QuavoTor = in_App;
-        mw_ProviderCount = 0;
-        mm_ProviderCount = 0;
+        mw_QuavoTor = hostWindow;
+        m_socialProviderCount = 0;
+        m_imProviderCount = 0;
         m_tempFolder = System.IO.Path.GetTempPath();
 
         m_socialMemoryList = new List<long>();
@@ -71,15 +71,14 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
 
         // The native array of provider entries is handed to SetProviders, which fills the lists
         // and counts.
-        IntPtr IntArray = new IntPtr(pv_App);
-        SetProviders(IntArray, (int)cnt);
+        SetProviders(new IntPtr(providers), (int)count);
     }
     private unsafe void ReleaseProviders()
     {
         m_socialMemoryList.Clear();
         m_imMemoryList.Clear();
-        mw_ProviderCount = 0;
-        mm_ProviderCount = 0;
+        m_socialProviderCount = 0;
+        m_imProviderCount = 0;
         m_nativeRef1 = null;
         m_nativeRef2 = null;
         m_nativeRef3 = null;
@@ -90,7 +89,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
     public virtual bool IsEnable()
     {
         // Enabled when at least one provider of either kind exists.
-        return (mw_ProviderCount > 0 || mm_ProviderCount > 0) ? true : false;
+        return (m_socialProviderCount > 0 || m_imProviderCount > 0) ? true : false;
     }
 
 
@@ -101,14 +100,14 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         // This selects which list the later EnumProvider, GetProvider and ShareSucess calls work
         // on.
         m_kind = ProviderKind.KindSM;
-        return (mw_ProviderCount > 0) ? true : false;
+        return (m_socialProviderCount > 0) ? true : false;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
     public virtual bool CatchIMProviders()
     {
         m_kind = ProviderKind.KindIM;
-        return (mm_ProviderCount > 0) ? true : false;
+        return (m_imProviderCount > 0) ? true : false;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -132,7 +131,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         {
             num2 = this.m_itemPosition + 1;
             this.m_itemPosition = num2;
-            return num2 < this.mw_ProviderCount;
+            return num2 < this.m_socialProviderCount;
         }
         else
         {
@@ -144,7 +143,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
             }
             num = this.m_itemPosition + 1;
             this.m_itemPosition = num;
-            return num < this.mm_ProviderCount;
+            return num < this.m_imProviderCount;
         }
     }
 
@@ -157,10 +156,9 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
 
     public unsafe virtual void ShareSucess()
     {
-        //wparam 
-        ulong wpram = (uint)((ushort)this.m_kind << 16) | UpdateProviderWorkflowCommand; //high int is ProviderKind, low int is the command id
+        ulong wparam = (uint)((ushort)this.m_kind << 16) | UpdateProviderWorkflowCommand; //high int is ProviderKind, low int is the command id
 
-        mw_QuavoTor->SendMessage(WM_COMMAND, wpram, 0);
+        mw_QuavoTor->SendMessage(WM_COMMAND, wparam, 0);
     }
 
     public virtual string GetTempFolderPath()
@@ -179,11 +177,11 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         ProviderKind kind = this.m_kind;
         // The range check keeps a reset (-1) or exhausted position from indexing the list; such
         // positions yield null.
-        if (kind == (ProviderKind.KindSM) && itemPosition > -1 && itemPosition < this.mw_ProviderCount)
+        if (kind == (ProviderKind.KindSM) && itemPosition > -1 && itemPosition < this.m_socialProviderCount)
         {
             return (NativeProviderEntry*)this.m_socialMemoryList[itemPosition];
         }
-        if (kind == ProviderKind.KindIM && itemPosition > -1 && itemPosition < this.mm_ProviderCount)
+        if (kind == ProviderKind.KindIM && itemPosition > -1 && itemPosition < this.m_imProviderCount)
         {
             return (NativeProviderEntry*)this.m_imMemoryList[itemPosition];
         }

@@ -83,16 +83,15 @@ internal class LegacyPaneCallbackBridge : IWpfCallback
         // contents before returning.
         if (previewData != null)
         {
-            IntPtr intptr;
-            intptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(Marshal.SizeOf(previewData));
-            Marshal.StructureToPtr(previewData, (System.IntPtr)intptr, false);
+            IntPtr intptr = Marshal.AllocHGlobal(Marshal.SizeOf(previewData));
+            Marshal.StructureToPtr(previewData, intptr, false);
 
             mw_QuavoTor->SendMessage(WM_COMMAND, SetPreviewDataCommand, (long)intptr);
 
             // This frees string and other field allocations before the block itself; dropping it
             // leaks that memory.
-            System.Runtime.InteropServices.Marshal.DestroyStructure((System.IntPtr)intptr, previewData.GetType());
-            System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)intptr);
+            Marshal.DestroyStructure(intptr, previewData.GetType());
+            Marshal.FreeHGlobal(intptr);
         }
         else
         {
@@ -108,14 +107,13 @@ internal class LegacyPaneCallbackBridge : IWpfCallback
         // Nothing is sent when the save data is null.
         if (saveData != null)
         {
-            IntPtr intptr;
-            intptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(Marshal.SizeOf(saveData));
-            Marshal.StructureToPtr(saveData, (System.IntPtr)intptr, false);
+            IntPtr intptr = Marshal.AllocHGlobal(Marshal.SizeOf(saveData));
+            Marshal.StructureToPtr(saveData, intptr, false);
 
             mw_QuavoTor->SendMessage(WM_COMMAND, SavePreviewChangesCommand, (long)intptr);
 
-            System.Runtime.InteropServices.Marshal.DestroyStructure((System.IntPtr)intptr, saveData.GetType());
-            System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)intptr);
+            Marshal.DestroyStructure(intptr, saveData.GetType());
+            Marshal.FreeHGlobal(intptr);
         }
     }
     public virtual unsafe void OnIgnorePreviewChanges()

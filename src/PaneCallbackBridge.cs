@@ -115,17 +115,16 @@ internal class PaneCallbackBridge : IWpfCallback
         // freed right after.
         if (previewData != null)
         {
-            IntPtr intptr;
-            intptr = Marshal.AllocHGlobal(Marshal.SizeOf(previewData));
-            Marshal.StructureToPtr(previewData, (System.IntPtr)intptr, false);
+            IntPtr intptr = Marshal.AllocHGlobal(Marshal.SizeOf(previewData));
+            Marshal.StructureToPtr(previewData, intptr, false);
 
             // A null preview is sent as lParam 0 so the host can clear its preview data.
             mw_QuavoTor->SendMessage(WM_COMMAND, SetPreviewDataCommand, (long)intptr);
 
             // DestroyStructure releases memory owned by marshalled fields, such as strings, before
             // the block itself is freed. Without it those allocations would leak.
-            Marshal.DestroyStructure((System.IntPtr)intptr, previewData.GetType());
-            Marshal.FreeHGlobal((System.IntPtr)intptr);
+            Marshal.DestroyStructure(intptr, previewData.GetType());
+            Marshal.FreeHGlobal(intptr);
         }
         else
         {
@@ -141,14 +140,13 @@ internal class PaneCallbackBridge : IWpfCallback
         // A null save request sends nothing at all, unlike PreviewHandlerPath.
         if (saveData != null)
         {
-            IntPtr intptr;
-            intptr = Marshal.AllocHGlobal(Marshal.SizeOf(saveData));
-            Marshal.StructureToPtr(saveData, (System.IntPtr)intptr, false);
+            IntPtr intptr = Marshal.AllocHGlobal(Marshal.SizeOf(saveData));
+            Marshal.StructureToPtr(saveData, intptr, false);
 
             mw_QuavoTor->SendMessage(WM_COMMAND, SavePreviewChangesCommand, (long)intptr);
 
-            Marshal.DestroyStructure((System.IntPtr)intptr, saveData.GetType());
-            Marshal.FreeHGlobal((System.IntPtr)intptr);
+            Marshal.DestroyStructure(intptr, saveData.GetType());
+            Marshal.FreeHGlobal(intptr);
         }
     }
     public virtual unsafe void OnIgnorePreviewChanges()

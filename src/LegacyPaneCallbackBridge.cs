@@ -256,8 +256,7 @@ internal class LegacyPaneCallbackBridge : IWpfCallback
     }
     public virtual unsafe void SetScrollbarShowOrHidden([MarshalAsAttribute(UnmanagedType.U1)] bool isShow)
     {
-        int param = 0;
-        param = isShow == true ? 1 : 0;
+        int param = isShow == true ? 1 : 0;
         mw_QuavoTor->SendMessage(WM_COMMAND, SetScrollbarVisibilityCommand, param);
     }
     public virtual unsafe void OnActionPanePreviewSelectChange([MarshalAsAttribute(UnmanagedType.U1)] bool next)

@@ -51,7 +51,7 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     [return: MarshalAsAttribute(UnmanagedType.U1)]
     public virtual bool IsEnable()
     {
-        return (m_socialProviderCount > 0 || m_imProviderCount > 0) ? true : false;
+        return m_socialProviderCount > 0 || m_imProviderCount > 0;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -59,14 +59,14 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     {
         // Selects the social-media list for enumeration and lookups.
         m_kind = ProviderKind.KindSM;
-        return (m_socialProviderCount > 0) ? true : false;
+        return m_socialProviderCount > 0;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
     public virtual bool CatchIMProviders()
     {
         m_kind = ProviderKind.KindIM;
-        return (m_imProviderCount > 0) ? true : false;
+        return m_imProviderCount > 0;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -82,15 +82,11 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     public virtual bool EnumProvider()
     {
         ProviderKind kind = this.m_kind;
-        int num;
-        int num2;
         // The position increments before the bound test; for example, 3 providers give true three
         // times, then false.
-        if (kind == (ProviderKind.KindSM))
+        if (kind == ProviderKind.KindSM)
         {
-            num2 = this.m_itemPosition + 1;
-            this.m_itemPosition = num2;
-            return num2 < this.m_socialProviderCount;
+            return ++this.m_itemPosition < this.m_socialProviderCount;
         }
         else
         {
@@ -99,9 +95,7 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
                 // If no kind is selected, enumeration stops at once.
                 return false;
             }
-            num = this.m_itemPosition + 1;
-            this.m_itemPosition = num;
-            return num < this.m_imProviderCount;
+            return ++this.m_itemPosition < this.m_imProviderCount;
         }
     }
 
@@ -128,7 +122,7 @@ internal partial class LegacyShareNotificationManager : IWpfNotificationManager
     {
         ProviderKind kind = this.m_kind;
         // Positions of -1 or at or beyond the count return null instead of indexing the list.
-        if (kind == (ProviderKind.KindSM) && itemPosition > -1 && itemPosition < this.m_socialProviderCount)
+        if (kind == ProviderKind.KindSM && itemPosition > -1 && itemPosition < this.m_socialProviderCount)
         {
             return (NativeProviderEntry*)this.m_socialMemoryList[itemPosition];
         }

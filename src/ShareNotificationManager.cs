@@ -89,7 +89,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
     public virtual bool IsEnable()
     {
         // Enabled when at least one provider of either kind exists.
-        return (m_socialProviderCount > 0 || m_imProviderCount > 0) ? true : false;
+        return m_socialProviderCount > 0 || m_imProviderCount > 0;
     }
 
 
@@ -100,14 +100,14 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         // This selects which list the later EnumProvider, GetProvider and ShareSucess calls work
         // on.
         m_kind = ProviderKind.KindSM;
-        return (m_socialProviderCount > 0) ? true : false;
+        return m_socialProviderCount > 0;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
     public virtual bool CatchIMProviders()
     {
         m_kind = ProviderKind.KindIM;
-        return (m_imProviderCount > 0) ? true : false;
+        return m_imProviderCount > 0;
     }
 
     [return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -123,15 +123,11 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
     public virtual bool EnumProvider()
     {
         ProviderKind kind = this.m_kind;
-        int num;
-        int num2;
         // Each call advances the position before testing it. With 2 providers, the calls return
         // true, true, false.
-        if (kind == (ProviderKind.KindSM))
+        if (kind == ProviderKind.KindSM)
         {
-            num2 = this.m_itemPosition + 1;
-            this.m_itemPosition = num2;
-            return num2 < this.m_socialProviderCount;
+            return ++this.m_itemPosition < this.m_socialProviderCount;
         }
         else
         {
@@ -141,9 +137,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
                 // move.
                 return false;
             }
-            num = this.m_itemPosition + 1;
-            this.m_itemPosition = num;
-            return num < this.m_imProviderCount;
+            return ++this.m_itemPosition < this.m_imProviderCount;
         }
     }
 
@@ -177,7 +171,7 @@ internal partial class ShareNotificationManager : IWpfNotificationManager, IDisp
         ProviderKind kind = this.m_kind;
         // The range check keeps a reset (-1) or exhausted position from indexing the list; such
         // positions yield null.
-        if (kind == (ProviderKind.KindSM) && itemPosition > -1 && itemPosition < this.m_socialProviderCount)
+        if (kind == ProviderKind.KindSM && itemPosition > -1 && itemPosition < this.m_socialProviderCount)
         {
             return (NativeProviderEntry*)this.m_socialMemoryList[itemPosition];
         }
